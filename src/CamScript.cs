@@ -46,9 +46,9 @@ public class CamScript : MonoBehaviour {
 			if (extendedView) {
 				PlayerPrefs.SetInt ("FieldOfView", 11);
 			}
-			// Stored values are ints and the bounds are strict, so only 9 or 10 are applied. The
-			// 11 set by extendedView is not.
-			if (PlayerPrefs.GetInt ("FieldOfView") > 8.4f && PlayerPrefs.GetInt ("FieldOfView") < 11) {
+			// Stored values are ints, so 9, 10 and 11 are applied, the 11 set by extendedView
+			// included.
+			if (PlayerPrefs.GetInt ("FieldOfView") > 8.4f && PlayerPrefs.GetInt ("FieldOfView") <= 11) {
 				Camera.main.orthographicSize = PlayerPrefs.GetInt ("FieldOfView");
 			}
 		}

@@ -17,6 +17,6 @@ public class InvertCam : MonoBehaviour {
         GL.SetRevertBackfacing(true);
     }
     void OnPostRender(){
-        GL.SetRevertBackfacing(true);
+        GL.SetRevertBackfacing(false);
     }
 }

@@ -107,7 +107,7 @@ public class LaserScript1 : MonoBehaviour {
         {
             if (lastDirection == 1)
             {
-                transform.position += Vector3.left * Time.deltaTime;
+                transform.position += Vector3.left * Time.deltaTime * moveSpeed;
             }
             else if (lastDirection == -1)
             {

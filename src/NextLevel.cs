@@ -14,8 +14,8 @@ public class NextLevel : MonoBehaviour {
     void Start()
     {
         // Deaths are counted only with Steam initialized and in a scene above index 5, excluding
-        // NewGameIntro.
-        if ((SteamManager.Initialized) && Application.loadedLevel > 5 && (Application.loadedLevelName != "NewGameIntro"))
+        // NewGameIntroScene.
+        if ((SteamManager.Initialized) && Application.loadedLevel > 5 && (Application.loadedLevelName != "NewGameIntroScene"))
         {
             int nrOfKills = PlayerPrefs.GetInt("NrOfKills") + 1;
             PlayerPrefs.SetInt("NrOfKills", nrOfKills);
