@@ -46,6 +46,7 @@ public static class Level
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
 		go.SetActive(active);
 		return go;
 	}

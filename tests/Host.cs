@@ -39,7 +39,7 @@ public abstract class Host
 
 	protected static GameObject Prefab(string name, string tag = "Untagged")
 	{
-		return Engine.Prefab(Level.Box(name, tag, 0, 0, 1, 1, true));
+		return Engine.Prefab(new GameObject(name) { tag = tag });
 	}
 
 	protected static int Count(string name) { return Array.FindAll(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name).Length; }
