@@ -27,6 +27,11 @@ public abstract class Host
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
+	protected static object Get(object target, string field)
+	{
+		return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+	}
+
 	protected static void SignInToSteam() { Environment.SetEnvironmentVariable("STEAM_PERSONA_NAME", "Tester"); }
 
 	protected static bool Achieved(string name)
