@@ -112,20 +112,21 @@ public class LevelPlayTests : Host
 	{
 		SignInToSteam();
 		Level.Start();
-		Engine.Load(5);
+		Engine.buildList = new[] { "S0", "S1", "S2", "S3", "S4", "S5", "NewGameIntroScene", "Level2" };
+		Engine.Load(6);
 		Player().transform.position = new Vector3(5, 1.2f, 0);
 		Engine.Play(200);
 		Assert.Equal(0, PlayerPrefs.GetInt("NrOfKills"));
 		Assert.Equal(5, Application.loadedLevel);
 		Assert.Equal(-6f, Player().transform.position.x, 2);
 
-		Engine.Load(6);
+		Engine.Load(7);
 		PlayerPrefs.SetInt("NrOfKills", 74);
 		Level.Character("Player", 2, 5);
 		Player().transform.position = new Vector3(5, 1.2f, 0);
 		Engine.Play(200);
 		Assert.True(Achieved("Die75Times") && !Achieved("Die1Time"));
-		Assert.Equal(6, Application.loadedLevel);
+		Assert.Equal(7, Application.loadedLevel);
 
 		Level.Box("Finish", "Finish", 2, 5, 1, 1, true);
 		Engine.Play(2);
