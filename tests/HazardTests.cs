@@ -106,8 +106,12 @@ public class HazardTests : Host
 		Engine.Play(20);
 		Assert.True(mummy.transform.position.x > 30);
 		Level.Box("Spikes", "Spikes", 30.2f, 0, 1, 1, true);
+		mummyScript finisher = Level.Box("Mummy", "Mummy", 40, 0, 0.6f, 1.6f, true).AddComponent<mummyScript>();
+		finisher.killedObj = mummy.killedObj;
+		Level.Box("Finish", "Finish", 40, 0, 1, 1, true);
 		Engine.Play(1);
 		Assert.Equal(1, Count("MummyBody(Clone)"));
+		Assert.False(finisher);
 	}
 
 	[Fact]
@@ -164,6 +168,29 @@ public class HazardTests : Host
 		Assert.True(Vector3.Distance(new Vector3(click.x, click.y, 0), hero.transform.position) < 1e-3f);
 		Assert.True(hero.CanBePlayed && !hero.superSphere.activeSelf);
 		Assert.Equal(0.5f, Camera.main.GetComponent<Fisheye>().strengthX);
+	}
+
+	[Fact]
+	public void FocusPickupSwapsInTheFocusCharacterWithWiderEdges()
+	{
+		Level.Start();
+		PlayerMove focus = Super(0, 0);
+		focus.hasFocus = true;
+		focus.superSphere2 = Level.Child(focus.gameObject, "Sphere2", true);
+		focus.superSphere2.transform.localScale = Vector3.zero;
+		Player().SuperFocus = Engine.Prefab(focus.gameObject);
+		Level.Box("Pickup", "SuperFocus", -5, 1.2f, 1, 1, true);
+		Engine.Play(3, "d");
+		focus = GameObject.FindGameObjectWithTag("PlayerWithSuperPowers").GetComponent<PlayerMove>();
+		Assert.Null(GameObject.FindGameObjectWithTag("Player"));
+		Engine.Play(50);
+		Assert.Equal(0.7f, focus.superSphere2.transform.localScale.x, 1);
+		focus.transform.position = new Vector3(-10, 1.2f, 0);
+		Engine.Play(1);
+		Assert.Equal(-10f, focus.transform.position.x);
+		focus.transform.position = new Vector3(-14.1f, 1.2f, 0);
+		Engine.Play(1);
+		Assert.Equal(14f, focus.transform.position.x);
 	}
 
 	[Fact]
@@ -253,6 +280,9 @@ public class HazardTests : Host
 		Engine.Play(1, "a");
 		Engine.Play(3);
 		Assert.True(flyer.transform.position.x < 4);
+		Level.Box("Finish", "Finish", flyer.transform.position.x, 0, 1, 1, true);
+		Engine.Play(1);
+		Assert.False(flyer);
 	}
 
 	[Fact]
