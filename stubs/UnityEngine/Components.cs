@@ -77,25 +77,12 @@ namespace UnityEngine
 		internal override Vector3 extent { get { return size; } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-
-		internal override Vector3 extent { get { return Vector3.one * radius * 2; } }
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		public float radius = 0.5f;
-		public float height = 2;
-
-		internal override Vector3 extent { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
-	}
+	public class CapsuleCollider : Collider { }
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
 	}
 

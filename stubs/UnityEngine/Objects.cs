@@ -24,12 +24,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-			return Instantiate(original, source.transform.position, source.transform.rotation);
-		}
-
 		/// <summary>Copies the object with its children and components; references into the copied
 		/// hierarchy point at the copy. The copy goes into the scene.</summary>
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
