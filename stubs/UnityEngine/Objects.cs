@@ -251,6 +251,7 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal float resumeAt;
+		internal int frame;
 	}
 
 	public class WaitForSeconds
