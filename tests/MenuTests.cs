@@ -169,19 +169,21 @@ public class MenuTests : Host
 		Assert.Equal(new[] { "Hello", "Level 1" }, Array.ConvertAll(texts, t => t.text));
 	}
 
+	static LevelSelectorUnlock Selector(int levelNr)
+	{
+		LevelSelectorUnlock button = new GameObject("Level", typeof(LevelSelectorUnlock)).GetComponent<LevelSelectorUnlock>();
+		button.levelNr = levelNr;
+		button.Nr = new GameObject("Nr", typeof(Text)).GetComponent<Text>();
+		button.theImage = new GameObject("Unlocked");
+		button.theImage.SetActive(false);
+		return button;
+	}
+
 	[Fact]
 	public void LevelSelectorShowsUnlockedLevelsAndLoadsThem()
 	{
 		PlayerPrefs.SetInt("LEVEL", 8);
-		LevelSelectorUnlock[] buttons = new LevelSelectorUnlock[4];
-		for (int i = 0; i < 4; i++)
-		{
-			buttons[i] = new GameObject("Level", typeof(LevelSelectorUnlock)).GetComponent<LevelSelectorUnlock>();
-			buttons[i].levelNr = i + 1;
-			buttons[i].Nr = new GameObject("Nr", typeof(Text)).GetComponent<Text>();
-			buttons[i].theImage = new GameObject("Unlocked");
-			buttons[i].theImage.SetActive(false);
-		}
+		LevelSelectorUnlock[] buttons = { Selector(1), Selector(2), Selector(3), Selector(4) };
 		Engine.Play(1);
 		Assert.Equal(new[] { true, true, true, false }, Array.ConvertAll(buttons, b => b.theImage.activeSelf));
 		Assert.Equal("3", buttons[2].Nr.text);
@@ -190,11 +192,7 @@ public class MenuTests : Host
 		Assert.Equal(7, Application.loadedLevel);
 
 		PlayerPrefs.SetInt("LEVEL", 98);
-		LevelSelectorUnlock first = new GameObject("Level", typeof(LevelSelectorUnlock)).GetComponent<LevelSelectorUnlock>();
-		first.levelNr = 1;
-		first.Nr = new GameObject("Nr", typeof(Text)).GetComponent<Text>();
-		first.theImage = new GameObject("Unlocked");
-		first.theImage.SetActive(false);
+		LevelSelectorUnlock first = Selector(1);
 		Engine.Play(1);
 		Assert.False(first.theImage.activeSelf);
 	}

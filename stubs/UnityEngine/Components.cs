@@ -20,9 +20,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				for (Transform t = transform; t != null; t = t.parent)
-					if (t.gameObject.GetComponent<Rigidbody>() != null) return t.gameObject.GetComponent<Rigidbody>();
-				return null;
+				Rigidbody body = null;
+				for (Transform t = transform; t != null && body == null; t = t.parent) body = t.gameObject.GetComponent<Rigidbody>();
+				return body;
 			}
 		}
 
