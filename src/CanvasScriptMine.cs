@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// On the object tagged Canvas. Switches the playable character: on the switch key "c", or when
-/// the yellow Button2 sets ChangeSwitchPlayer, every character it holds gets SwitchStatus().
+/// the yellow Button2 sets ChangeSwitchPlayer, it takes the characters up again and every
+/// character in the scene at that moment gets SwitchStatus().
 /// </summary>
 public class CanvasScriptMine : MonoBehaviour
 {
@@ -38,9 +39,10 @@ public class CanvasScriptMine : MonoBehaviour
 		if (Input.GetKeyDown("c") || ChangeSwitchPlayer)
 		{
 			ChangeSwitchPlayer = false;
+			SwitchplayerStatusCanChange();
 			foreach (PlayerMove player in players)
 			{
-				// A character destroyed since the last take-up is Unity-null and skipped.
+				// An object with a character's tag but no PlayerMove is skipped.
 				if (player != null)
 				{
 					player.SwitchStatus();

@@ -51,19 +51,22 @@ public class LevelPlayTests : Host
 	}
 
 	[Fact]
-	public void CanvasSwitchesCharactersOnKeyAndYellowButton()
+	public void CanvasSwitchesCharactersOnKeyAndYellowButtonAlsoOnesThatAppearLater()
 	{
 		Level.Start();
 		PlayerMove second = Level.Character("Player", 3, 1.2f);
 		second.CanBePlayed = false;
-		Engine.Play(1);
+		Player().DirectionGuy = Engine.Prefab(Level.Character("Player", 0, 0).gameObject);
+		Level.Box("Pickup", "4Directions", -5, 1.2f, 1, 1, true);
+		Engine.Play(5, "d");
+		PlayerMove guy = GameObject.Find("Character(Clone)").GetComponent<PlayerMove>();
 		Assert.True(second.sleeping.activeSelf);
 		Engine.Play(1, "c");
-		Assert.False(Player().CanBePlayed);
+		Assert.False(guy.CanBePlayed);
 		Assert.True(second.CanBePlayed && !second.sleeping.activeSelf);
 		Level.FloorButton(3, null).isYellowButton = true;
 		Engine.Play(1);
-		Assert.True(Player().CanBePlayed);
+		Assert.True(guy.CanBePlayed);
 		Assert.False(second.CanBePlayed);
 	}
 
