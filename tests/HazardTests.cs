@@ -31,7 +31,8 @@ public class HazardTests : Host
 		laser.transform.rotation = Quaternion.Euler(0, 90, 0);
 		laser.generatesMesh = true;
 		laser.moveSpeed = 2;
-		laser.theCube = new GameObject("Cube");
+		laser.theCube = Level.Box("Cube", "BlueLaserMesh", 2, 0, 1, 1, true);
+		laser.theCube.layer = 2;
 		Level.Box("Wall", "Wand", 8.5f, 0, 1, 4, false);
 		Engine.Play(1);
 		Assert.Equal(new Vector3(5, 0, 0), laser.theCube.transform.position);

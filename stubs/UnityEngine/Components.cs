@@ -106,11 +106,11 @@ namespace UnityEngine
 			return Raycast(new Ray(origin, direction), out hit, float.PositiveInfinity);
 		}
 
-		/// <summary>The nearest collider box on the ray within maxDistance.</summary>
+		/// <summary>The nearest collider box on the ray within maxDistance; layer 2 (Ignore Raycast) is skipped.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = new RaycastHit { distance = float.PositiveInfinity };
-			foreach (Collider c in Engine.SceneObjects().SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled).ToList())
+			foreach (Collider c in Engine.SceneObjects().SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled && c.gameObject.layer != 2).ToList())
 				if (c.Hit(ray, out float d) && d <= maxDistance && d < hit.distance)
 					hit = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
 			return hit.collider != null;
