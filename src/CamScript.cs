@@ -10,7 +10,7 @@ public class CamScript : MonoBehaviour {
 	public void FlipCameraBy180()
 	{
 		// save whether camera was flipped
-		if (PlayerPrefs.GetInt ("CameraFlipped") == 1) {
+		if (PlayerPrefs.GetInt ("CameraFlipped") != -1) {
 			PlayerPrefs.SetInt ("CameraFlipped", -1);
 			if(!gameObject.GetComponent<InvertCam>()){
 				gameObject.AddComponent<InvertCam>();

@@ -121,18 +121,19 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void F8TwiceFlipsTheViewAndCullingIsRestoredAfterRendering()
+	public void F8FlipsTheViewOnANewProfileAndBackAndCullingIsRestoredAfterRendering()
 	{
 		Engine.builder = scene => Level.CameraRig();
 		Engine.Load(6);
 		Engine.Play(1, "f8");
 		Engine.Play(1);
-		Assert.Null(Camera.main.GetComponent<InvertCam>());
-		Engine.Play(1, "f8");
-		Engine.Play(1);
 		Assert.NotNull(Camera.main.GetComponent<InvertCam>());
+		Assert.Equal(-1, PlayerPrefs.GetInt("CameraFlipped"));
 		Assert.True(Camera.main.projectionMatrix[1, 1] < 0);
 		Assert.False(GL.invertCulling);
+		Engine.Play(1, "f8");
+		Engine.Play(1);
+		Assert.Null(Camera.main.GetComponent<InvertCam>());
 	}
 
 	static Text Label(string english, string spanish, string german, string french, bool isText = false, bool isLevelIndicator = false)
