@@ -67,9 +67,10 @@ public class NextLevel : MonoBehaviour {
             alphaObj.GetComponent<SceneFader>().BeginFade(1);
             yield return new WaitForSeconds(0.8f);
             // NewGameIntroScene leads to scene 5; every other scene advances to the next build
-            // index.
+            // index, which LEVEL keeps as the level reached unless it holds a higher one.
             if ((Application.loadedLevelName != "NewGameIntroScene"))
             {
+                PlayerPrefs.SetInt("LEVEL", Mathf.Max(PlayerPrefs.GetInt("LEVEL"), Application.loadedLevel + 1));
                 Application.LoadLevel(Application.loadedLevel + 1);
             }else
             {

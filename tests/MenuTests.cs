@@ -181,18 +181,23 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void LevelSelectorShowsUnlockedLevelsAndLoadsThem()
+	public void LevelSelectorShowsTheLevelsReachedAndLoadsThem()
 	{
-		PlayerPrefs.SetInt("LEVEL", 8);
-		LevelSelectorUnlock[] buttons = { Selector(1), Selector(2), Selector(3), Selector(4) };
-		Engine.Play(1);
-		Assert.Equal(new[] { true, true, true, false }, Array.ConvertAll(buttons, b => b.theImage.activeSelf));
-		Assert.Equal("3", buttons[2].Nr.text);
-		buttons[1].LoadTheLevel();
-		Engine.Play(1);
+		Level.Start();
+		GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(5, 1.2f, 0);
+		Engine.Play(200);
 		Assert.Equal(7, Application.loadedLevel);
+		LevelSelectorUnlock[] buttons = { Selector(1), Selector(2), Selector(3) };
+		Engine.Play(1);
+		Assert.Equal(new[] { true, true, false }, Array.ConvertAll(buttons, b => b.theImage.activeSelf));
+		Assert.Equal("3", buttons[2].Nr.text);
+		buttons[0].LoadTheLevel();
+		Engine.Play(1);
+		Assert.Equal(6, Application.loadedLevel);
 
 		PlayerPrefs.SetInt("LEVEL", 98);
+		GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(5, 1.2f, 0);
+		Engine.Play(200);
 		LevelSelectorUnlock first = Selector(1);
 		Engine.Play(1);
 		Assert.False(first.theImage.activeSelf);
