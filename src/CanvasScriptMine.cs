@@ -12,11 +12,6 @@ public class CanvasScriptMine : MonoBehaviour
 
 	private List<PlayerMove> players = new List<PlayerMove>();
 
-	void Start()
-	{
-		SwitchplayerStatusCanChange();
-	}
-
 	/// <summary>
 	/// Takes the characters up again, so that one spawned later takes part and a destroyed one is
 	/// dropped.
