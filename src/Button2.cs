@@ -146,7 +146,7 @@ public class Button2 : MonoBehaviour
 		if (!isLaserButton&&!isYellowButton&&!isBomb) {
 			// Most tags are checked on the root object, so child colliders of those objects also
 			// press the button.
-			if ((collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || collider.gameObject.transform.root.gameObject.tag == "Brocken" || collider.gameObject.transform.root.gameObject.tag == "DynamicParticle" || collider.gameObject.transform.root.gameObject.tag == "Feder"||collider.gameObject.transform.root.gameObject.tag == "PlayerToKill"||collider.gameObject.transform.root.gameObject.tag=="UpPicker") {
+			if ((collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.transform.root.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || collider.gameObject.transform.root.gameObject.tag == "Brocken" || collider.gameObject.transform.root.gameObject.tag == "DynamicParticle" || collider.gameObject.transform.root.gameObject.tag == "Feder"||collider.gameObject.transform.root.gameObject.tag == "PlayerToKill"||collider.gameObject.transform.root.gameObject.tag=="UpPicker") {
 				anim.SetInteger ("Anim", 1);
 				if (isPickUpButton) {
 					// Blocks a new pick-up swap until waitAndChange has finished and re-enabled
@@ -212,7 +212,7 @@ public class Button2 : MonoBehaviour
 		} else {
 			// A "Brocken" object counts only through its CapsuleCollider, so its other colliders
 			// don't move lasers.
-			if (isLaserButton && ((collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || (collider.gameObject.tag == "Brocken" && collider.GetType () == typeof(CapsuleCollider)) || collider.gameObject.tag == "DynamicParticle" || collider.gameObject.tag == "Feder"||collider.gameObject.tag=="PlayerToKill"||collider.gameObject.tag=="UpPicker")) {
+			if (isLaserButton && ((collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.transform.root.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || (collider.gameObject.tag == "Brocken" && collider.GetType () == typeof(CapsuleCollider)) || collider.gameObject.tag == "DynamicParticle" || collider.gameObject.tag == "Feder"||collider.gameObject.tag=="PlayerToKill"||collider.gameObject.tag=="UpPicker")) {
 				GetComponent<Animator> ().SetInteger ("Anim", 1);
 				if(playAudio==true && collider.gameObject.tag!="DynamicParticle"){
 					GetComponent<AudioSource> ().Play ();
@@ -260,7 +260,7 @@ public class Button2 : MonoBehaviour
 					if (movingRight == true)
 						otherObject3.GetComponent<LaserScript1> ().moveRight ();
 				}
-			}else if ((collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || collider.gameObject.tag == "Brocken" || collider.gameObject.tag == "DynamicParticle" || collider.gameObject.tag == "Feder"||collider.gameObject.tag=="PlayerToKill"||collider.gameObject.tag=="UpPicker") {
+			}else if ((collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.transform.root.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || collider.gameObject.tag == "Brocken" || collider.gameObject.tag == "DynamicParticle" || collider.gameObject.tag == "Feder"||collider.gameObject.tag=="PlayerToKill"||collider.gameObject.tag=="UpPicker") {
 				GetComponent<Animator> ().SetInteger ("Anim", 1);
 				if(playAudio==true&& collider.gameObject.tag!="DynamicParticle"){
 					GetComponent<AudioSource> ().Play ();
@@ -272,7 +272,7 @@ public class Button2 : MonoBehaviour
 	void OnTriggerExit(Collider collider)
 	{
 		if (!isYellowButton) {
-			if ((collider.gameObject.tag == "UpPicker" ||collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || collider.gameObject.tag == "DynamicParticle" || collider.gameObject.transform.root.gameObject.tag == "Brocken" || collider.gameObject.transform.root.gameObject.tag == "Feder" || collider.gameObject.tag == "PlayerToKill") {
+			if ((collider.gameObject.tag == "UpPicker" ||collider.gameObject.transform.root.gameObject.tag == "Player"&&collider.gameObject.transform.root.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers" || collider.gameObject.tag == "DynamicParticle" || collider.gameObject.transform.root.gameObject.tag == "Brocken" || collider.gameObject.transform.root.gameObject.tag == "Feder" || collider.gameObject.tag == "PlayerToKill") {
 				// A particle leaving doesn't re-arm the press sound, matching OnTriggerStay.
 				if (collider.gameObject.tag != "DynamicParticle")
 					playAudio = true;

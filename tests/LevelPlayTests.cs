@@ -140,6 +140,8 @@ public class LevelPlayTests : Host
 	public void FloorButtonShowsItsDoorWhilePressed()
 	{
 		Level.Start();
+		// A child collider of the character presses and releases the button with it.
+		Level.Child(Player().gameObject, "Feet", true).AddComponent<BoxCollider>();
 		Engine.Play(30, "d");
 		Assert.True(Level.door.activeSelf);
 		Engine.Play(30, "d");
