@@ -41,6 +41,9 @@ public class ObjectToBePlacedScript : MonoBehaviour
 
     public string meshMoverDirectionIndicator;
 
+    // How many placed objects the held object overlaps; it stays marked until it leaves them all.
+    private int overlapping;
+
 
     public void changeIndicator()
     {
@@ -274,13 +277,14 @@ public class ObjectToBePlacedScript : MonoBehaviour
         // ignore triggers.
         if (other.gameObject.tag == "PROTOTYPE" && number != -1)
         {
+            overlapping++;
             deleteObj();
         }
     }
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.tag == "PROTOTYPE" && number != -1)
+        if (other.gameObject.tag == "PROTOTYPE" && number != -1 && --overlapping == 0)
         {
             notDeleteObj();
         }

@@ -97,6 +97,20 @@ public class BuilderTests : Host
 			Engine.Play(1);
 			Assert.Equal(1, Count("Piece1(Clone)"));
 		}
+
+		// Over two placed objects and then off one of them, it is still deleted.
+		Place(1, 3, 1);
+		GameObject wide = Piece(2);
+		wide.GetComponent<BoxCollider>().size = new Vector3(1.9f, 0.9f, 1);
+		builder.newObject(wide);
+		PointAt(1, 3.55f);
+		Engine.Play(2);
+		PointAt(2, 3.55f);
+		Engine.Play(2);
+		Assert.Equal(1, Count("Delete"));
+		Engine.Play(1, "mouse 0");
+		Engine.Play(1);
+		Assert.Equal(0, Count("Piece2(Clone)"));
 	}
 
 	[Fact]
