@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class PublishLevelMenu : MonoBehaviour
 {
-	private const string filter="adolf*hitler*nazi*nazis*anal*anus*arse*ass*ball*sack*ballsack*bastard*bitch*biatch*bloody*blowjob*bol*lock*bollok*boner*boob*bugger*bumb*utt*butt*plug*clitor*cock*coon*crap*cunt*damn*dick*dildo*felching*fuck*f u c k*fudgepacker*fudgepacker*flange*homo*jerk*lmao*lmfao*muff*nigger*nigga*penis*piss*poop*prick*pube*pussy*queer*suck*scrot*sex*shit*sh1t*slut*tits*tosser*vagina*wank*whore*wtf";
+	private const string filter="adolf*hitler*nazi*nazis*anal*anus*arse*ass*ballsack*bastard*bitch*biatch*bloody*blowjob*bollock*bollok*boner*boob*bugger*bumb*butt*buttplug*clitor*cock*coon*crap*cunt*damn*dick*dildo*felching*fuck*f u c k*fudgepacker*fudgepacker*flange*homo*jerk*lmao*lmfao*muff*nigger*nigga*penis*piss*poop*prick*pube*pussy*queer*suck*scrot*sex*shit*sh1t*slut*tits*tosser*vagina*wank*whore*wtf";
 	private string[] filterArray;
 	
     [SerializeField]

@@ -132,6 +132,8 @@ public class BackendTests : Host
 		Assert.True(Shows(publisher, "detectedRudeWord").activeSelf);
 		Assert.False(Shows(publisher, "textField").activeSelf);
 		Assert.Equal("No level name was entered...", Get(publisher, "levelName"));
+		publisher.changeName("Block Clock Football");
+		Assert.Equal("Block Clock Football", Get(publisher, "levelName"));
 		publisher.changeName("");
 		Assert.Equal("No name entered by the user", Get(publisher, "levelName"));
 		publisher.changeBGC(4);
