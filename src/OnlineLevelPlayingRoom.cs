@@ -36,6 +36,7 @@ public class OnlineLevelPlayingRoom : MonoBehaviour
         {
             print("Error: " + hs_post.error);
         }	
+        hs_post.Dispose();
     }
 
 }

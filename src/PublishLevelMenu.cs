@@ -178,9 +178,11 @@ public class PublishLevelMenu : MonoBehaviour
         {
             print("Error: " + hs_post.error);
             errorWhileUploading.SetActive(true);
+            hs_post.Dispose();
             // On failure the publish button stays active and no success message is shown.
             yield break;
         }
+        hs_post.Dispose();
 
         publishButton.SetActive(false);
         message.SetActive(true);

@@ -232,7 +232,7 @@ namespace UnityEngine
 
 	/// <summary>A real HTTP request, a form POST when there is a form, done when it is made. The
 	/// URL's host is replaced by the setting GAME_BACKEND_URL when it is set.</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		public string text { get; private set; }
 		public string error { get; private set; }
@@ -257,6 +257,9 @@ namespace UnityEngine
 				error = e.GetBaseException().Message;
 			}
 		}
+
+		/// <summary>Holds nothing: the request is done and released when it is made.</summary>
+		public void Dispose() { }
 
 		static string Address(string url)
 		{
