@@ -68,7 +68,7 @@ public class Button2 : MonoBehaviour
 			if ((collider.gameObject.tag == "Player"&&collider.gameObject.GetComponent<PlayerMove>().inverseControlls==forInverse) || collider.gameObject.tag == "PlayerWithSuperPowers") {
 				// Spawns otherObject half a unit below the button with the player's rotation. The
 				// player and the button are then destroyed, so this swap happens once.
-				GameObject temp=Instantiate (otherObject,new Vector3(transform.position.x,transform.position.y-0.5f,transform.position.z),collider.gameObject.transform.rotation) as GameObject;
+				GameObject temp=Instantiate (otherObject,new Vector3(transform.position.x,transform.position.y-0.5f,transform.position.z),collider.gameObject.transform.rotation);
 				Destroy (collider.gameObject);
 				// Activates the copy so it shows even if otherObject is kept inactive.
 				temp.SetActive(true);
@@ -350,7 +350,7 @@ public class Button2 : MonoBehaviour
 		{
 			Transform tMine= player.transform;
 			Destroy(player);
-			GameObject temp= Instantiate(playerObj,tMine.position,tMine.rotation) as GameObject;
+			GameObject temp= Instantiate(playerObj,tMine.position,tMine.rotation);
 			if(spawnedFirst){
 				temp.GetComponent<PlayerMove>().CanBePlayed=false;
 			}
@@ -363,7 +363,7 @@ public class Button2 : MonoBehaviour
 		{
 			Transform tMine= player.transform;
 			Destroy(player);
-			GameObject temp= Instantiate(playerObj,tMine.position,tMine.rotation) as GameObject;
+			GameObject temp= Instantiate(playerObj,tMine.position,tMine.rotation);
 			// Only players made from "UpPicker" objects take the button's portal setting.
 			temp.GetComponent<PlayerMove>().dontUsePortal=noPortals;
 			if(spawnedFirst){

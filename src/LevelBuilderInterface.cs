@@ -31,7 +31,7 @@ public class LevelBuilderInterface : MonoBehaviour
 		{
 			return;
 		}
-		GameObject temp = (GameObject)Instantiate(objToPlace, objToPlace.transform.position, objToPlace.transform.rotation);
+		GameObject temp = Instantiate(objToPlace, objToPlace.transform.position, objToPlace.transform.rotation);
 		temp.GetComponent<ObjectToBePlacedScript>().number = temp.GetComponent<ObjectToBePlacedScript>().initialNumber;
 	}
 

@@ -209,7 +209,7 @@ public class PlayerMove : MonoBehaviour
                     // turns the character toward the shot side: direction 0 for q, 1 for e.
                     if (Input.GetKeyDown("q") || Input.GetButtonDown("ShootControllerLeft"))
                     {
-                        GameObject temp = (GameObject)Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
+                        GameObject temp = Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
                         temp.GetComponent<ChangeTagAfter>().direction = 0;
                         temp.GetComponent<ChangeTagAfter>().whoShotIt = gameObject;
 
@@ -220,7 +220,7 @@ public class PlayerMove : MonoBehaviour
                 {
                     if (Input.GetKeyDown("e") || Input.GetButtonDown("ShootControllerRight"))
                     {
-                        GameObject temp = (GameObject)Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
+                        GameObject temp = Instantiate(bulletToShoot, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation);
                         temp.GetComponent<ChangeTagAfter>().direction = 1;
                         temp.GetComponent<ChangeTagAfter>().whoShotIt = gameObject;
 
@@ -236,13 +236,13 @@ public class PlayerMove : MonoBehaviour
 				if(transform.position.x < -8f && !dontUsePortal)
 				{
 					
-					GameObject temp = (GameObject)Instantiate(portalEffect,transform.position, transform.rotation);
+					GameObject temp = Instantiate(portalEffect,transform.position, transform.rotation);
 
 					transform.localPosition = new Vector3(8f,transform.position.y,transform.position.z);
 				}
 				else if(transform.position.x > 8f && !dontUsePortal)
 				{
-					GameObject temp = (GameObject)Instantiate(portalEffect,transform.position, transform.rotation);
+					GameObject temp = Instantiate(portalEffect,transform.position, transform.rotation);
 					transform.localPosition = new Vector3(-8f,transform.position.y,transform.position.z);
 				}
 				
@@ -684,7 +684,7 @@ public class PlayerMove : MonoBehaviour
                 // playable state and switches the camera to the four-direction angle.
                 Destroy(other.gameObject.transform.root.gameObject);
 
-                GameObject temp = (GameObject)Instantiate(DirectionGuy, gameObject.transform.position, gameObject.transform.rotation);
+                GameObject temp = Instantiate(DirectionGuy, gameObject.transform.position, gameObject.transform.rotation);
                 temp.GetComponent<PlayerMove>().CanBePlayed = CanBePlayed;
 
                 Camera.main.gameObject.transform.root.gameObject.GetComponent<ChangeCamAngle>().justChangeCamAngleTo4Dic();
@@ -695,7 +695,7 @@ public class PlayerMove : MonoBehaviour
             if (other.gameObject.tag == "SuperPlayer" && CanBePlayed)
             {
                 Destroy(other.gameObject);
-                GameObject temp = (GameObject)Instantiate(SuperPlayer, gameObject.transform.position, gameObject.transform.rotation);
+                GameObject temp = Instantiate(SuperPlayer, gameObject.transform.position, gameObject.transform.rotation);
                 // The super form inherits the switching order and the portal setting, so character
                 // switching and wrapping behave the same after the upgrade.
                 temp.GetComponent<PlayerMove>().are3 = are3;
