@@ -52,8 +52,6 @@ public class PlayerMove : MonoBehaviour
 	public GameObject DirectionGuy;
 	public LayerMask mask;
 
-	private float temp = 0f;
-	private float temp2 = 0f;
 	public bool dontUsePortal = false;
 	public GameObject portalEffect;
 	public bool canShoot = false;
@@ -236,13 +234,13 @@ public class PlayerMove : MonoBehaviour
 				if(transform.position.x < -8f && !dontUsePortal)
 				{
 					
-					GameObject temp = Instantiate(portalEffect,transform.position, transform.rotation);
+					Instantiate(portalEffect,transform.position, transform.rotation);
 
 					transform.localPosition = new Vector3(8f,transform.position.y,transform.position.z);
 				}
 				else if(transform.position.x > 8f && !dontUsePortal)
 				{
-					GameObject temp = Instantiate(portalEffect,transform.position, transform.rotation);
+					Instantiate(portalEffect,transform.position, transform.rotation);
 					transform.localPosition = new Vector3(-8f,transform.position.y,transform.position.z);
 				}
 				
@@ -629,8 +627,6 @@ public class PlayerMove : MonoBehaviour
 					{
 						if(canMove4Directions && other.gameObject.GetComponent<Rigidbody>())
 						{
-							int temp2 = animator.GetInteger("Anim");
-
 							
 							if(other.gameObject.tag == "UpPicker")
 							{
