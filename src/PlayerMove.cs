@@ -290,55 +290,55 @@ public class PlayerMove : MonoBehaviour
 
 					// The jump total persists between sessions. An achievement unlocks only on the
 					// jump that makes the total equal its threshold while Steam is initialized.
-					int temp = PlayerPrefs.GetInt("NrOfJumps") + 1;
+					int nrOfJumps = PlayerPrefs.GetInt("NrOfJumps") + 1;
 
-					PlayerPrefs.SetInt("NrOfJumps", temp);
+					PlayerPrefs.SetInt("NrOfJumps", nrOfJumps);
 
 					if(SteamManager.Initialized)
                     {
-					   if(temp == 75)
+					   if(nrOfJumps == 75)
 					   {
 
 						   UnityEngine.Debug.Log("NrOfJumps AchievementUnlocked");
 						   Steamworks.SteamUserStats.SetAchievement ("Jump75");
 						   Steamworks.SteamUserStats.StoreStats();
 					   }
-					   else if(temp == 200)
+					   else if(nrOfJumps == 200)
 					   {
 
 						   UnityEngine.Debug.Log("NrOfJumps AchievementUnlocked");
 						   Steamworks.SteamUserStats.SetAchievement ("Jump200");
 						   Steamworks.SteamUserStats.StoreStats();
 					   }
-					   else if(temp == 300)
+					   else if(nrOfJumps == 300)
 					   {
 
 						   UnityEngine.Debug.Log("NrOfJumps AchievementUnlocked");
 						   Steamworks.SteamUserStats.SetAchievement ("Jump300");
 						   Steamworks.SteamUserStats.StoreStats();
 					   }
-					   else if(temp == 1000)
+					   else if(nrOfJumps == 1000)
 					   {
 
 						   UnityEngine.Debug.Log("NrOfJumps AchievementUnlocked");
 						   Steamworks.SteamUserStats.SetAchievement ("Jump1000");
 						   Steamworks.SteamUserStats.StoreStats();
 					   }
-					   else if(temp == 1500)
+					   else if(nrOfJumps == 1500)
 					   {
 
 						   UnityEngine.Debug.Log("NrOfJumps AchievementUnlocked");
 						   Steamworks.SteamUserStats.SetAchievement ("Jump1500");
 						   Steamworks.SteamUserStats.StoreStats();
 					   }
-					   else if(temp == 2000)
+					   else if(nrOfJumps == 2000)
 					   {
 
 						   UnityEngine.Debug.Log("NrOfJumps AchievementUnlocked");
 						   Steamworks.SteamUserStats.SetAchievement ("Jump2000");
 						   Steamworks.SteamUserStats.StoreStats();
 					   }
-					   else if(temp == 3000)
+					   else if(nrOfJumps == 3000)
 					   {
 
 
