@@ -62,11 +62,11 @@ public class SphereScript : MonoBehaviour
                         clickPos = new Vector3(hit.point.x, hit.point.y, 0);
                     }
 
-                    var du = Vector3.Distance(clickPos, transform.position);
+                    var distance = Vector3.Distance(clickPos, transform.position);
 
                     // The distance is compared with half the scale: at scale 6 the click must be
                     // within 3 units.
-                    if (du * 2 < (transform.localScale.x))
+                    if (distance * 2 < (transform.localScale.x))
                     {
                         playerObj.transform.position = clickPos;
                         Camera.main.gameObject.GetComponent<Fisheye>().enabled = true;
